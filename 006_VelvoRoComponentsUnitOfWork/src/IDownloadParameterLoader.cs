@@ -1,0 +1,12 @@
+using VelvoRo.DataContracts.DataContracts;
+
+namespace VelvoRo.Components.UnitOfWork
+{
+    /// <summary>
+    /// Supplies the parameters for requesting online setup information.
+    /// </summary>
+    public interface IDownloadParameterLoader
+    {
+        DownloadUrlParameter GetSettingsForDownloadUrl();
+    }
+}
