@@ -4,13 +4,13 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using SYRATO.CommonChannelFactory;
-using SYRATO.CommonChannelFactorySettings;
+using ChannelPropertiesBuilder = SYRATO.CommonChannelFactory_.ChannelPropertiesBuilder;
+using SYRATO.CommonChannelFactorySettings_;
 using SYRATO.WcfClientFactory;
-using SYRATO.DHSerializer;
-using Microsoft.Practices.Unity;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
+using SYRATO.DHSerializer_;
+using Unity;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
 
 namespace VelvoRo.Components.WebDataAccess
 {

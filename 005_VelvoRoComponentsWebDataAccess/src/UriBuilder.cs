@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
-using VelvoRo.Libraries.Constants;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
+using VelvoRo.Libraries.Constants_;
 
 namespace VelvoRo.Components.WebDataAccess
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Common.Logging;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
 
 namespace VelvoRo.Components.WebDataAccess
 {

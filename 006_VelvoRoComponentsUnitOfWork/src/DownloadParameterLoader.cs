@@ -1,6 +1,6 @@
 using System;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
 
 namespace VelvoRo.Components.UnitOfWork
 {

@@ -1,4 +1,4 @@
-using VelvoRo.DataContracts.DataContracts;
+using VelvoRo.DataContracts.DataContracts_;
 
 namespace VelvoRo.Components.UnitOfWork
 {

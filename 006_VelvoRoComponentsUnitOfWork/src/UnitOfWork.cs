@@ -4,8 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
 
 namespace VelvoRo.Components.UnitOfWork
 {
@@ -257,8 +257,8 @@ namespace VelvoRo.Components.UnitOfWork
                 // than failing.
                 var downloadStatusString =
                     downloadStatus == DownloadStatus.Success ? "erfolgreich" :
-                    downloadStatus == DownloadStatus.Canceled ? "abgebrochen" :
-                    downloadStatus == DownloadStatus.Error ? "fehlgeschlagen" :
+                    downloadStatus == DownloadStatus.Aborted ? "abgebrochen" :
+                    downloadStatus == DownloadStatus.Failed ? "fehlgeschlagen" :
                     "unbekannt";
                 mailBodyBuilder.AppendLine($"{downloadStatusString}");
             }

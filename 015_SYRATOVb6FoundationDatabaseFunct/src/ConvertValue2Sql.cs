@@ -14,7 +14,7 @@ namespace SYRATO.Vb6Foundation.DatabaseFunctions_
         /// <param name="value">Der zu konvertierende Wert.</param>
         /// <returns>Die eingabeparameterabhängige Ausgabe im SQL-Ausdrucks-Format.</returns>
         /// <exception cref="Exception">Der Wert kann nicht in einen gleichwertigen SQL-Ausdruck konvertiert werden.</exception>
-        public  static string GetConvertValue2Sql(object value)
+        public  static string GetConvertValue2Sql(this object value)
         {
             if (value is null)
             {

@@ -57,7 +57,7 @@ namespace SYRATO.Vb6Foundation.DatabaseFunctions_
 
                         if (recordsAffected == 1)
                         {
-                            return new RangeBounds(from: (int)currentNumber + 1, to: nextNumber);
+                            return new RangeBounds(minimum: (int)currentNumber + 1, maximum: nextNumber);
                         }
                     }
                     catch

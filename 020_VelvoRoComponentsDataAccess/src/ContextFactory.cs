@@ -1,8 +1,8 @@
 using System;
 using System.Linq.Expressions;
-using VelvoRo.Contexts.CylaDex;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
+using VelvoRo.Contexts.CylaDex_;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
 namespace VelvoRo.Components.DataAccess
 {
     /// <summary>

@@ -6,10 +6,11 @@ using System.Data;
 using System.Data.SqlClient;
 using Common.Logging;
 using Dapper;
-using VelvoRo.Contexts.CylaDex;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
+using VelvoRo.Contexts.CylaDex_;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
 using VelvoRo.Components.DataAccess.Properties;
+using IConfigurationReader = VelvoRo.DataContracts.OperationContracts_.IConfigurationReader;
 
 namespace VelvoRo.Components.DataAccess{public class DataAccess : IDataAccess{	private readonly IContextFactory _contextFactory;	private readonly IConfigurationReader _configurationReader;	private readonly ILog _log;	public DataAccess(IContextFactory contextFactory, IConfigurationReader configurationReader)
 	{		_contextFactory = contextFactory;		_configurationReader = configurationReader;		_log = LogManager.GetLogger<DataAccess>();	}

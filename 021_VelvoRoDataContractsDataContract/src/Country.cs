@@ -8,5 +8,6 @@ namespace VelvoRo.DataContracts.DataContracts_
         Germany = 1,
         Switzerland = 5,
         Austria = 8,
+        Exa = 9,
     }
 }

@@ -10,6 +10,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
     using AutoMapper;
 
     using Common.Logging;
+    using IConfigurationReader = VelvoRo.DataContracts.OperationContracts_.IConfigurationReader;
 
     using CommonLoggingLoupeAdapter;
 
@@ -19,16 +20,17 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
 
     using SYRATO.WcfClientFactory;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
+    using Unity.Lifetime;
 
     using VelvoRo.Components.ConfigurationManager_;
-    using VelvoRo.Components.DataAccess_;
+    using VelvoRo.Components.DataAccess;
     using VelvoRo.Components.FileDataAccess_;
     using VelvoRo.Components.MailClient;
     using VelvoRo.Components.RegistryReader_;
-    using VelvoRo.Components.UnitOfWork_;
+    using VelvoRo.Components.UnitOfWork;
     using VelvoRo.Components.Validator_;
-    using VelvoRo.Components.WebDataAccess_;
+    using VelvoRo.Components.WebDataAccess;
     using VelvoRo.DataContracts.DataContracts_;
     using VelvoRo.DataContracts.OperationContracts_;
     using VelvoRo.Executeables.VelvoRoMainWindow_.Adapters;
@@ -99,7 +101,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
 
             // This is a same-type map, which lets AutoMapper copy one OnlineSetupInfo onto
             // another.
-            Mapper.CreateMap<OnlineSetupInfo, OnlineSetupInfo>();
+            Mapper.Initialize(cfg => cfg.CreateMap<OnlineSetupInfo, OnlineSetupInfo>());
 
             // Logging
             LogManager.Adapter = new LoupeFactoryAdapter();
@@ -138,7 +140,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
             this.Container.RegisterType<IPrintDataConverter, PrintDataConverter>(
                 new ContainerControlledLifetimeManager());
             // The type is written with its full name to avoid a clash with System.UriBuilder.
-            this.Container.RegisterType<IUriBuilder, VelvoRo.Components.WebDataAccess_.UriBuilder>(new ContainerControlledLifetimeManager());
+            this.Container.RegisterType<IUriBuilder, VelvoRo.Components.WebDataAccess.UriBuilder>(new ContainerControlledLifetimeManager());
             this.Container.RegisterType<IDownloadParameterLoader, DownloadParameterLoader>();
 
             // Own Task Scheduler

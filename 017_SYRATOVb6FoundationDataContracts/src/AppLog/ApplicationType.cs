@@ -4,6 +4,7 @@ namespace SYRATO.Vb6Foundation.DataContracts.AppLog {
     /// </summary>
     public enum ApplicationType {
         Application = 0,
-        Service
+        Service,
+        Vb6Dll
     }
 }

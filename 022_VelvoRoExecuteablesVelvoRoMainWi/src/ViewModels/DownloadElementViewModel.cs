@@ -6,6 +6,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
     using VelvoRo.Executeables.VelvoRoMainWindow_.TaskScheduler;
     using VelvoRo.Executeables.VelvoRoMainWindow_.Views.Data;
     using Common.Logging;
+    using IConfigurationReader = VelvoRo.DataContracts.OperationContracts_.IConfigurationReader;
     using Prism.Mvvm;
     using System;
     using System.ComponentModel;
@@ -155,18 +156,18 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
             if (jobTask.IsFaulted || jobTask.IsCanceled || jobTask.Exception != null)
             {
                 _log.Fatal(m => m("Download fehlgeschlagen"), jobTask.Exception);
-                SignalJobDone(new DownloadFinishedEventArgs(downloadTaskId, OnlineSetupInfo.AppName, DownloadStatus.Error));
+                SignalJobDone(new DownloadFinishedEventArgs(downloadTaskId, OnlineSetupInfo.AppName, DownloadStatus.Failed));
                 return;
             }
 
             if (token.IsCancellationRequested)
             {
-                SignalJobDone(new DownloadFinishedEventArgs(downloadTaskId, OnlineSetupInfo.AppName, DownloadStatus.CancelWasPressed));
+                SignalJobDone(new DownloadFinishedEventArgs(downloadTaskId, OnlineSetupInfo.AppName, DownloadStatus.Aborted));
                 return;
             }
 
             SignalJobDone(
-                new DownloadFinishedEventArgs(downloadTaskId, OnlineSetupInfo.AppName, DownloadStatus.Successful));
+                new DownloadFinishedEventArgs(downloadTaskId, OnlineSetupInfo.AppName, DownloadStatus.Success));
         }
 
         private void SignalJobDone(DownloadFinishedEventArgs e)

@@ -15,15 +15,16 @@ using System.Windows.Media.Animation;
 using AutoMapper;
 using Common.Logging;
 using DevExpress.Xpf.LayoutControl;
-using Microsoft.Practices.Unity;
-using VelvoRo.DataContracts.DataContracts;
-using VelvoRo.DataContracts.OperationContracts;
-using VelvoRo.Executeables.VelvoRoMainWindow.DataPrinter;
-using VelvoRo.Executeables.VelvoRoMainWindow.ViewModels;
-using VelvoRo.Executeables.VelvoRoMainWindow.Views;
+using Unity;
+using Unity.Resolution;
+using VelvoRo.DataContracts.DataContracts_;
+using VelvoRo.DataContracts.OperationContracts_;
+using VelvoRo.Executeables.VelvoRoMainWindow_.DataPrinter;
+using VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels;
+using VelvoRo.Executeables.VelvoRoMainWindow_.Views;
 using SYRATO.CommonExtensions;
 
-namespace VelvoRo.Executeables.VelvoRoMainWindow
+namespace VelvoRo.Executeables.VelvoRoMainWindow_
 {
     public partial class MainWindow : Window, INotifyPropertyChanged
     {

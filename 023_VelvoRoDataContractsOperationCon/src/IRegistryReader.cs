@@ -1,0 +1,9 @@
+namespace VelvoRo.DataContracts.OperationContracts_
+{
+    public interface IRegistryReader
+    {
+        int GetVariantId();
+
+        int GetGcsId();
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelvoRo.DataContracts.OperationContracts_
+{
+    public interface IUriStringValidator
+    {
+        string CleanUrlParameter(string parameter);
+    }
+}
