@@ -13,5 +13,22 @@ if [ ${#missing[@]} -gt 0 ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
 fi
 
+# MariaDB behind the SQL Server stand-in: database VCS with the program's schema.
+service mariadb start >/dev/null
+if ! mariadb -e "USE VCS" 2>/dev/null; then
+  mariadb -e "CREATE DATABASE VCS CHARACTER SET utf8mb4"
+  mariadb --init-command="SET SESSION sql_mode='MSSQL'" VCS < database/schema.sql
+fi
+for host in localhost 127.0.0.1; do
+  mariadb -e "CREATE USER IF NOT EXISTS 'velvoro'@'$host' IDENTIFIED BY 'velvoro'; GRANT ALL ON VCS.* TO 'velvoro'@'$host'"
+done
+
 dotnet build VelvoRo.slnx
+
+# The SQL Server stand-in on 127.0.0.1:1433, started once.
+if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
+  nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll > /tmp/velvoro-sqlserver.log 2>&1 &
+  for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
+fi
+
 dotnet test VelvoRo.slnx --no-build
