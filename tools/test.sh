@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 
 missing=()
-for package in mono-complete xvfb libgdiplus mariadb-server; do
+for package in mono-complete xvfb libgdiplus mariadb-server cups printer-driver-cups-pdf x11-utils; do
   dpkg -s "$package" >/dev/null 2>&1 || missing+=("$package")
 done
 if [ ${#missing[@]} -gt 0 ]; then
@@ -29,6 +29,15 @@ dotnet build VelvoRo.slnx
 if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
   nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll > /tmp/velvoro-sqlserver.log 2>&1 &
   for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
+fi
+
+# The print preview needs a printer (CUPS with its PDF queue) and a display (Xvfb).
+service cups start >/dev/null
+lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+export DISPLAY=:99
+if ! xdpyinfo >/dev/null 2>&1; then
+  nohup Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  for _ in $(seq 50); do xdpyinfo >/dev/null 2>&1 && break; sleep 0.2; done
 fi
 
 dotnet test VelvoRo.slnx --no-build

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using Microsoft.Win32;
@@ -64,7 +65,12 @@ namespace VelvoRo.Tests
     /// </summary>
     public class Catalogue : IProductsConfigServiceClient
     {
-        public SYRATOProductsWithSetups SyratoProductsWithSetups { get; } =
-            DataContractSerialization.DeSerialize<SYRATOProductsWithSetups>(new ConfigGenerator().GetSerializedConfig());
+        public Catalogue()
+        {
+            SyratoProductsWithSetups = DataContractSerialization.DeSerialize<SYRATOProductsWithSetups>(new ConfigGenerator().GetSerializedConfig());
+            SyratoProductsWithSetups.ProductsWithSetups = new Dictionary<string, string>(SyratoProductsWithSetups.ProductsWithSetups, StringComparer.InvariantCultureIgnoreCase);
+        }
+
+        public SYRATOProductsWithSetups SyratoProductsWithSetups { get; }
     }
 }

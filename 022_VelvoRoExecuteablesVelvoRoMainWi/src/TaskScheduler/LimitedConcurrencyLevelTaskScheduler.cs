@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -17,8 +16,6 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.TaskScheduler
 
         public LimitedConcurrencyLevelTaskScheduler(int maximumConcurrencyLevel)
         {
-            if (maximumConcurrencyLevel < 1)
-                throw new ArgumentOutOfRangeException(nameof(maximumConcurrencyLevel));
             _maximumConcurrencyLevel = maximumConcurrencyLevel;
         }
 

@@ -24,6 +24,8 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.Views
             InitializeComponent();
             DataContext = viewModel;
             _viewModel.DownloadFinished += ViewModelOnDownloadFinished;
+            // The download starts once the view is shown in the download panel.
+            Loaded += (sender, args) => _viewModel.DownloadElementLoaded();
 
         }
 
