@@ -31,6 +31,22 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
   for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
 fi
 
+# The fixed host names of the ProductsConfig service and the update servers point at this machine,
+# where their stand-ins answer.
+grep -q "productsconfigservice.example" /etc/hosts || cat >> /etc/hosts <<'HOSTS'
+127.0.0.2 productsconfigservice.example
+127.0.0.3 download.updates.example download.exa.updates.example de.updates.example
+HOSTS
+if ! (exec 3<>/dev/tcp/127.0.0.2/80) 2>/dev/null; then
+  nohup mono stubs/ProductsConfigService/bin/Debug/net48/ProductsConfigService.exe > /tmp/velvoro-productsconfig.log 2>&1 &
+fi
+if ! (exec 3<>/dev/tcp/127.0.0.3/80) 2>/dev/null; then
+  nohup stubs/UpdateServer/update-server.sh /tmp/velvoro-tests/updates 127.0.0.3 80 > /tmp/velvoro-updates.log 2>&1 &
+fi
+for address in 127.0.0.2 127.0.0.3; do
+  for _ in $(seq 50); do (exec 3<>/dev/tcp/$address/80) 2>/dev/null && break; sleep 0.2; done
+done
+
 # The print preview needs a printer (CUPS with its PDF queue) and a display (Xvfb).
 service cups start >/dev/null
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
