@@ -47,6 +47,12 @@ for address in 127.0.0.2 127.0.0.3; do
   for _ in $(seq 50); do (exec 3<>/dev/tcp/$address/80) 2>/dev/null && break; sleep 0.2; done
 done
 
+# The PCSv2 REST server stand-in on 127.0.0.1:5080 with its data file.
+if ! (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; then
+  nohup dotnet stubs/PCSv2Server/bin/Debug/net10.0/PCSv2Server.dll stubs/PCSv2Server/pcsv2-data.json YOUR_AUTH_SALT > /tmp/velvoro-pcsv2.log 2>&1 &
+  for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null && break; sleep 0.2; done
+fi
+
 # The print preview needs a printer (CUPS with its PDF queue) and a display (Xvfb).
 service cups start >/dev/null
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
