@@ -55,6 +55,7 @@ fi
 
 # The print preview needs a printer (CUPS with its PDF queue) and a display (Xvfb).
 service cups start >/dev/null
+for _ in $(seq 50); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.2; done
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
 export DISPLAY=:99
 if ! xdpyinfo >/dev/null 2>&1; then
