@@ -30,7 +30,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
         private readonly LimitedConcurrencyLevelTaskScheduler _taskScheduler;
         private readonly ILog _log;
         private bool _downloadIsCompleted;
-        private readonly CancellationTokenSource CancellationTokenSource;
+        private CancellationTokenSource CancellationTokenSource;
 
         public bool DownloadIsCompleted
         {
@@ -131,6 +131,8 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
 
         public async void DownloadElementLoaded()
         {
+            CancellationTokenSource = new CancellationTokenSource();
+            DownloadIsCompleted = false;
             Guid downloadTaskId = Guid.NewGuid();
             SignalJobStart(new DownloadEventArgs(downloadTaskId));
 
@@ -190,8 +192,8 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
             var tasks = new[]
             {
                 DownloadTask(appName, downloadUri),
-                CalculateSpeed(),
-                CalculateRemainingTime()
+                Task.Run(CalculateRemainingTime),
+                CalculateSpeed()
             };
             Task.WhenAny(tasks).Result.Wait(calculationTaskToken);
             calculationTaskTokenSource.Cancel();

@@ -307,9 +307,9 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
                 DownloadButtonIsEnabled =await _unitOfWork.DownloadPathIsSelected();
                 LocalSetupsPathIsSet = !string.IsNullOrWhiteSpace(LocalSetupsPath);
             }
-            ButtonDownloadStart.Visibility = DownloadButtonIsEnabled
+            Dispatcher.Invoke((Action)(() => ButtonDownloadStart.Visibility = DownloadButtonIsEnabled
                 ? Visibility.Visible
-                : Visibility.Hidden;
+                : Visibility.Hidden));
         }
 
 
@@ -809,7 +809,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
         {
             if (LocalSetupInfos.Any())
             {
-                await Task.Run(() => _dataPrinter.Print(LocalSetupInfos, InstalledInfoDatas));
+                _dataPrinter.Print(LocalSetupInfos, InstalledInfoDatas);
             }
         }
 
