@@ -4,6 +4,10 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
+# Whether something answers on host $1, port $2; wait_for gives it up to ten seconds.
+listening() { (exec 3<>"/dev/tcp/$1/$2") 2>/dev/null; }
+wait_for() { for _ in $(seq 50); do listening "$1" "$2" && return; sleep 0.2; done; }
+
 missing=()
 for package in mono-complete xvfb libgdiplus mariadb-server cups printer-driver-cups-pdf x11-utils; do
   dpkg -s "$package" >/dev/null 2>&1 || missing+=("$package")
@@ -26,9 +30,9 @@ done
 dotnet build VelvoRo.slnx
 
 # The SQL Server stand-in on 127.0.0.1:1433, started once.
-if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
+if ! listening 127.0.0.1 1433; then
   nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll > /tmp/velvoro-sqlserver.log 2>&1 &
-  for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
+  wait_for 127.0.0.1 1433
 fi
 
 # The fixed host names of the ProductsConfig service and the update servers point at this machine,
@@ -37,20 +41,19 @@ grep -q "productsconfigservice.example" /etc/hosts || cat >> /etc/hosts <<'HOSTS
 127.0.0.2 productsconfigservice.example
 127.0.0.3 download.updates.example download.exa.updates.example de.updates.example
 HOSTS
-if ! (exec 3<>/dev/tcp/127.0.0.2/80) 2>/dev/null; then
+if ! listening 127.0.0.2 80; then
   nohup mono stubs/ProductsConfigService/bin/Debug/net48/ProductsConfigService.exe > /tmp/velvoro-productsconfig.log 2>&1 &
 fi
-if ! (exec 3<>/dev/tcp/127.0.0.3/80) 2>/dev/null; then
+if ! listening 127.0.0.3 80; then
   nohup stubs/UpdateServer/update-server.sh /tmp/velvoro-tests/updates 127.0.0.3 80 > /tmp/velvoro-updates.log 2>&1 &
 fi
-for address in 127.0.0.2 127.0.0.3; do
-  for _ in $(seq 50); do (exec 3<>/dev/tcp/$address/80) 2>/dev/null && break; sleep 0.2; done
-done
+wait_for 127.0.0.2 80
+wait_for 127.0.0.3 80
 
 # The PCSv2 REST server stand-in on 127.0.0.1:5080 with its data file.
-if ! (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; then
+if ! listening 127.0.0.1 5080; then
   nohup dotnet stubs/PCSv2Server/bin/Debug/net10.0/PCSv2Server.dll stubs/PCSv2Server/pcsv2-data.json YOUR_AUTH_SALT > /tmp/velvoro-pcsv2.log 2>&1 &
-  for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null && break; sleep 0.2; done
+  wait_for 127.0.0.1 5080
 fi
 
 # The print preview needs a printer (CUPS with its PDF queue) and a display (Xvfb).

@@ -7,7 +7,6 @@ namespace SqlServerStandIn
 {
     public class TdsReader
     {
-        private static readonly Encoding Latin1 = Encoding.Latin1;
         private readonly byte[] _data;
         private int _position;
 
@@ -52,15 +51,15 @@ namespace SqlServerStandIn
                     var maxLength = UInt16();
                     Bytes(5);
                     var bytes = maxLength == 0xFFFF ? PartiallyLengthPrefixed() : ShortLengthPrefixed();
-                    return bytes == null ? null : (unicode ? Encoding.Unicode : Latin1).GetString(bytes);
+                    return bytes == null ? null : (unicode ? Encoding.Unicode : Encoding.Latin1).GetString(bytes);
                 }
                 case 0x63: case 0x23:
                 {
-                    BitConverter.ToInt32(Bytes(4), 0);
+                    Bytes(4);
                     Bytes(5);
                     Bytes(Byte());
                     var length = BitConverter.ToInt32(Bytes(4), 0);
-                    return length < 0 ? null : (type == 0x63 ? Encoding.Unicode : Latin1).GetString(Bytes(length));
+                    return length < 0 ? null : (type == 0x63 ? Encoding.Unicode : Encoding.Latin1).GetString(Bytes(length));
                 }
                 case 0x26: case 0x68: case 0x6D: case 0x6F:
                 {
