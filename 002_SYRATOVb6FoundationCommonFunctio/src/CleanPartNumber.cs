@@ -28,7 +28,7 @@ namespace SYRATO.Vb6Foundation.CommonFunctions_
 
             if (getCleanPartNumberParams.StringsToEliminate == null)
             {
-                return getCleanPartNumberParams.NumberString;
+                return getCleanPartNumberParams.NumberString.ToUpper().Replace(" ", "");
             }
 
             return getCleanPartNumberParams.StringsToEliminate.Aggregate(getCleanPartNumberParams.NumberString, (current, stringToEliminate) => current.Replace(stringToEliminate, string.Empty)).ToUpper().Replace(" ", "");

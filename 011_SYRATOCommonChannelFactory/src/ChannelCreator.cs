@@ -6,6 +6,7 @@ using SYRATO.CommonChannelFactorySettings_;
 using SYRATO.CommonChannelFactory_.Validators;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
+using System.ServiceModel.Security;
 
 namespace SYRATO.CommonChannelFactory_
 {
@@ -16,10 +17,10 @@ namespace SYRATO.CommonChannelFactory_
     {
         public static T CreateChannelWithCertificate(ChannelProperties channelProperties)
         {
-            // Replaces the process-wide callback, so it also applies to every other HTTPS call in
-            // the process; the last caller wins.
-            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) =>
-                                    CustomServiceCertificateValidator.ValidateCertificates(certificate, channelProperties.ServerCertificate);
+            // The expected certificate is checked for the HTTPS connections of this channel's
+            // factory only, so other channels and HTTPS calls in the process keep their own checks.
+            channelProperties.Credentials.ServiceCertificate.SslCertificateAuthentication = new X509ServiceCertificateAuthentication
+                                    {CertificateValidationMode = X509CertificateValidationMode.Custom, CustomCertificateValidator = new PinnedServiceCertificateValidator(channelProperties.ServerCertificate)};
             ServicePointManager.SecurityProtocol = channelProperties.SecurityProtocolType;
 
             return CreateChannel(channelProperties);
@@ -29,19 +30,20 @@ namespace SYRATO.CommonChannelFactory_
         {
             ChannelFactory<T> channelFactory = CommonChannelFactoryBuilder.CommonChannelFactoryBuilder.GetChannelFactory<T>(channelProperties);
 
-            // The factory is not closed or kept here; only the channel is returned.
+            // The factory is not kept here; it is released when its channel is closed or aborted.
             var channel = channelFactory.CreateChannel();
+            channel.Closed += (sender, args) => channelFactory.Abort();
 
             try
             {
-                // Open failures are swallowed, so callers must check the result for null instead
-                // of catching an exception.
+                // An open failure reaches the caller with its cause.
                 channel.Open();
                 return channel;
             }
             catch
             {
-                return default(T);
+                channel.Abort();
+                throw;
             }
         }
     }

@@ -27,6 +27,7 @@ namespace SYRATO.Vb6Foundation.DatabaseFunctions_
             }
 
             var timeOutRuns = 0;
+            Exception lastError = null;
 
             var adoConnection = new SqlConnection(getNextNumberParams.SqlConnectionString);
             var sqlCommand = new SqlCommand(@"", adoConnection)
@@ -60,9 +61,10 @@ namespace SYRATO.Vb6Foundation.DatabaseFunctions_
                             return new RangeBounds(minimum: (int)currentNumber + 1, maximum: nextNumber);
                         }
                     }
-                    catch
+                    catch (Exception exception)
                     {
-                        // Ignored.
+                        // Only the last error is kept, as the cause when no number could be found.
+                        lastError = exception;
                     }
                     finally
                     {
@@ -81,7 +83,7 @@ namespace SYRATO.Vb6Foundation.DatabaseFunctions_
                 adoConnection.Dispose();
             }
 
-            throw new Exception("Es konnte kein neuer Zählerwert ermittelt werden.");
+            throw new Exception("Es konnte kein neuer Zählerwert ermittelt werden.", lastError);
         }
 
         internal static string TableWithField(string table, string field)

@@ -106,7 +106,7 @@ namespace VelvoRo.Components.FileDataAccess_
         leftList.Add(0);
 
       var rightList = ConvertVersionStringToIntList(right).ToList();
-      while ( rightList.Count < 4 )
+      while ( rightList.Count < Math.Max(4, leftList.Count) )
         rightList.Add(0);
 
       for ( int i = 0; i < leftList.Count; i++ )

@@ -15,7 +15,7 @@ namespace VelvoRo.Tests
 
             Assert.Equal("AB12CD", CleanPartNumber.GetCleanPartNumber(parameters));
             Assert.Equal(string.Empty, CleanPartNumber.GetCleanPartNumber(new GetCleanPartNumberParams(" ", new[] { "-" })));
-            Assert.Equal("ab-1", CleanPartNumber.GetCleanPartNumber(new GetCleanPartNumberParams("ab-1", null)));
+            Assert.Equal("AB-1", CleanPartNumber.GetCleanPartNumber(new GetCleanPartNumberParams("ab-1", null)));
             Assert.Throws<ArgumentNullException>(() => CleanPartNumber.GetCleanPartNumber(null));
         }
 

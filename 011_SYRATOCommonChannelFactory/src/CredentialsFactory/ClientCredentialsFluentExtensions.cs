@@ -49,8 +49,8 @@ namespace SYRATO.CommonChannelFactory_.CredentialsFactory
 
         public ClientCredentialsFluentExtensions WithCertificateValidationMode(X509CertificateValidationMode validationMode)
         {
-            // Applies to validation done by ClientCredentials; the HTTPS pinning callback in
-            // ChannelCreator is separate from this.
+            // Applies to validation done by ClientCredentials; the HTTPS pinning in ChannelCreator
+            // sets SslCertificateAuthentication, which is separate from this.
             _creatorActions.Add(clientCredentials => clientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = validationMode);
             return this;
         }

@@ -32,4 +32,22 @@ namespace SYRATO.CommonChannelFactory_.Validators
             throw new System.IdentityModel.Tokens.SecurityTokenValidationException("Falsches Zertifikat!");
         }
     }
+
+    /// <summary>
+    /// Checks the certificate of one channel's HTTPS server against the expected one.
+    /// </summary>
+    internal class PinnedServiceCertificateValidator : System.IdentityModel.Selectors.X509CertificateValidator
+    {
+        private readonly X509Certificate2 _serverCertificate;
+
+        public PinnedServiceCertificateValidator(X509Certificate2 serverCertificate)
+        {
+            _serverCertificate = serverCertificate;
+        }
+
+        public override void Validate(X509Certificate2 certificate)
+        {
+            CustomServiceCertificateValidator.ValidateCertificates(certificate, _serverCertificate);
+        }
+    }
 }
