@@ -115,6 +115,11 @@ namespace VelvoRo.Tests
             document.Print();
 
             Assert.Equal(2, controller.GetPreviewPageInfo().Length);
+
+            // Printing from the preview runs the document a second time.
+            document.Print();
+
+            Assert.Equal(2, controller.GetPreviewPageInfo().Length);
         }
 
         [Fact]

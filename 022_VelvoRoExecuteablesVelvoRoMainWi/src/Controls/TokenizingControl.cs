@@ -115,7 +115,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.Controls
                         {
                             run.Text += ";";
                         }
-                        if (CaretPosition.Paragraph != null) CaretPosition = CaretPosition.Paragraph.Inlines.LastInline.ContentEnd;
+                        if (CaretPosition.Paragraph?.Inlines.LastInline != null) CaretPosition = CaretPosition.Paragraph.Inlines.LastInline.ContentEnd;
                     }
                     e.Handled = true;
                     // Called by hand because a handled key raises no TextChanged; the null args

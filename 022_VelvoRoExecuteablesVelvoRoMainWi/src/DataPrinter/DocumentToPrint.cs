@@ -33,6 +33,8 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.DataPrinter
             Coordinates = new PageFormattingCoordinates {XPosition = 125, YPosition = 40};
 
             PrintPage += printDocument_PrintPage;
+            // Every print run, the preview's and the printer's, starts again at the first table.
+            BeginPrint += (sender, args) => Page = 0;
             this.PrintData = printData;
             Page = 0;
         }

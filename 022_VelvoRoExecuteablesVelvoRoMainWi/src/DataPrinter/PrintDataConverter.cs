@@ -145,9 +145,9 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.DataPrinter
 
         /// <summary>
         /// Compares the versions part by part. For example, "2.10.0" against "2.9.5" is true
-        /// because 10 &gt; 9. Only the shorter length is compared, so "1.2.1" against "1.2" is
-        /// false. An empty installed version is checked first and always counts as needing an
-        /// update.
+        /// because 10 &gt; 9. A part the installed version lacks counts as 0, so "1.2.1" against
+        /// "1.2" is true. An empty installed version is checked first and always counts as needing
+        /// an update.
         /// </summary>
         private bool HasHigherVersion(string lokalSetupVersion, string versionId)
         {
@@ -162,13 +162,13 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.DataPrinter
             var lokalSetupVersionAsList = ConvertVersionStringToIntList(lokalSetupVersion);
             var versionIdAsList = ConvertVersionStringToIntList(versionId);
 
-            for (int i = 0; i < Math.Min(lokalSetupVersionAsList.Count, versionIdAsList.Count); i++)
+            for (int i = 0; i < lokalSetupVersionAsList.Count; i++)
             {
-                if (lokalSetupVersionAsList.ElementAt(i) > versionIdAsList.ElementAt(i))
+                if (lokalSetupVersionAsList.ElementAt(i) > versionIdAsList.ElementAtOrDefault(i))
                 {
                     return true;
                 }
-                if (lokalSetupVersionAsList.ElementAt(i) < versionIdAsList.ElementAt(i))
+                if (lokalSetupVersionAsList.ElementAt(i) < versionIdAsList.ElementAtOrDefault(i))
                 {
                     return false;
                 }

@@ -30,6 +30,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
         private readonly LimitedConcurrencyLevelTaskScheduler _taskScheduler;
         private readonly ILog _log;
         private bool _downloadIsCompleted;
+        private Exception _downloadError;
         private CancellationTokenSource CancellationTokenSource;
 
         public bool DownloadIsCompleted
@@ -133,6 +134,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
         {
             CancellationTokenSource = new CancellationTokenSource();
             DownloadIsCompleted = false;
+            _downloadError = null;
             Guid downloadTaskId = Guid.NewGuid();
             SignalJobStart(new DownloadEventArgs(downloadTaskId));
 
@@ -197,6 +199,11 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
             };
             Task.WhenAny(tasks).Result.Wait(calculationTaskToken);
             calculationTaskTokenSource.Cancel();
+            // A failed download ends this task as faulted, so AfterDownload reports it as failed.
+            if (_downloadError != null)
+            {
+                throw _downloadError;
+            }
         }
 
         private async Task DownloadTask(string appName, Uri downloadUri)
@@ -229,6 +236,12 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_.ViewModels
                 DownloadingElement.BytesReceived = 0;
                 DownloadingElement.ProgressPercentage = 0;
                 DownloadingElement.BytesReceivedAsString = "0";
+            }
+            else if (asyncCompletedEventArgs.Error != null)
+            {
+                // The unfinished file is neither renamed nor offered; DownloadFile reports the error.
+                _downloadError = asyncCompletedEventArgs.Error;
+                DownloadIsCompleted = true;
             }
             else
             {

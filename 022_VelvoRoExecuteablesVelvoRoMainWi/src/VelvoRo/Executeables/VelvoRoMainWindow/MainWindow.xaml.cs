@@ -392,15 +392,15 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
 
             // The loop runs over the local setup's parts and compares them in order, e.g. local
             // "2.10.0" against installed "2.9.5" gives true at the second part, because 10 > 9 as
-            // integers, not as text.
+            // integers, not as text. A part the installed version lacks counts as 0.
             for (int i = 0; i < localVersions.Count; i++)
             {
                 
-                if (localVersions.ElementAt(i) > installedVersions.ElementAt(i))
+                if (localVersions.ElementAt(i) > installedVersions.ElementAtOrDefault(i))
                 {
                     return true;
                 }
-                if (localVersions.ElementAt(i) < installedVersions.ElementAt(i))
+                if (localVersions.ElementAt(i) < installedVersions.ElementAtOrDefault(i))
                 {
                     return false;
                 }
@@ -532,11 +532,12 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
             else
             {
                 // The view field is null on the first click or may belong to a closed window; the
-                // exception is caught and a new view is resolved. Each successful Show adds
-                // another Submitted handler.
+                // exception is caught and a new view is resolved. The Submitted handler is added
+                // once per view.
                 try
                 {
                     _emailReceiverView.Show();
+                    _emailReceiverView.Submitted -= OnEmailReceiverSubmitted;
                     _emailReceiverView.Submitted += OnEmailReceiverSubmitted;
                 }
                 catch
@@ -633,9 +634,10 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
                     // px above the bottom.
                     notification.Top = desktopWorkArea.Bottom - ((Notifications.Count * notification.Height) + (Notifications.Count * 10));
                     notification.Show();
-                    // After 10 s the notice is removed from the list and then closed; the removal
-                    // continuation may run off the UI thread.
-                    await Task.Delay(10000).ContinueWith(x => Notifications.RemoveAt(Notifications.IndexOf(notification)));
+                    // After 10 s the notice is removed from the list and then closed, both on the
+                    // UI thread.
+                    await Task.Delay(10000);
+                    Notifications.RemoveAt(Notifications.IndexOf(notification));
                     notification.Close();
                 }));
             }
@@ -678,7 +680,8 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
                 notification.Left = desktopWorkArea.Right - notification.Width;
                 notification.Top = desktopWorkArea.Bottom - ((Notifications.Count * notification.Height) + (Notifications.Count * 10));
                 notification.Show();
-                await Task.Delay(10000).ContinueWith(x => Notifications.RemoveAt(Notifications.IndexOf(notification)));
+                await Task.Delay(10000);
+                Notifications.RemoveAt(Notifications.IndexOf(notification));
                 notification.Close();
             }));
         }
@@ -855,6 +858,7 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
             try
             {
                 _loginView.Show();
+                _loginView.SuccessfullLogin -= OnSuccessfullLogin;
                 _loginView.SuccessfullLogin += OnSuccessfullLogin;
             }
             catch
@@ -953,8 +957,12 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
         {
             System.Windows.Controls.DataGrid dataGrid = (System.Windows.Controls.DataGrid)sender;
             // CurrentItem may not be an InstalledApplicationDatasource, for example when no row is
-            // current; selectedItem is then null.
+            // current; selectedItem is then null and nothing is deleted.
             InstalledApplicationDatasource selectedItem = dataGrid.CurrentItem as InstalledApplicationDatasource;
+            if (selectedItem == null)
+            {
+                return;
+            }
             await Task.Run(() => _unitOfWork.DeletePcsFromAppLog(selectedItem.ComputerName));
             await RefreshInstalledInfos();
         }
@@ -964,6 +972,10 @@ namespace VelvoRo.Executeables.VelvoRoMainWindow_
         {
             System.Windows.Controls.DataGrid dataGrid = (System.Windows.Controls.DataGrid)sender;
             InstalledApplicationDatasource selectedItem = dataGrid.CurrentItem as InstalledApplicationDatasource;
+            if (selectedItem == null)
+            {
+                return;
+            }
             await Task.Run(() => _unitOfWork.DeleteApplicationFromAppLog(selectedItem.ApplicationId));
             // Reloads everything on a pool thread, unlike the other paths, which refresh only the
             // installed list.
